@@ -1,0 +1,17 @@
+using System;
+using System.Xml.Serialization;
+using Deerchao.Common.Text;
+using RegexStudio.ViewModels;
+
+namespace RegexStudio.Models
+{
+    /// <summary>
+    /// Whether a task only finds matches or also applies the replacement.
+    /// </summary>
+    [Serializable]
+    public enum TaskType
+    {
+        Match,
+        Replace
+    }
+}
