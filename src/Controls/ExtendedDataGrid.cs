@@ -74,20 +74,19 @@ namespace RegexStudio.Controls
             }
             else
             {
-                // The header text is also used as the binding path below, so a header that differs
-                // from the property name binds to a different path.
+                // The column binds the property name and shows the header text, which may differ.
                 var headerText = GetHeaderText(propertyName, propertyType, propertyDescriptor) ?? propertyName;
-                return BuildTemplatedColumn(template, headerText);
+                return BuildTemplatedColumn(template, propertyName, headerText);
             }
         }
 
-        protected DataGridBoundColumn BuildTemplatedColumn(string template, string propertyName)
+        protected DataGridBoundColumn BuildTemplatedColumn(string template, string propertyName, string headerText)
         {
             return new CustomBoundColumn()
             {
                 TemplateName = template,
                 Binding = new Binding(propertyName),
-                Header = propertyName
+                Header = headerText
             };
         }
 

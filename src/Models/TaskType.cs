@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Deerchao.Common.Text;
 using RegexStudio.ViewModels;
 
 namespace RegexStudio.Models
