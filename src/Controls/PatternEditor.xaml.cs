@@ -39,12 +39,12 @@ namespace RegexStudio.Controls
 			Keyboard.Focus(txtPattern);
 		}
 
-		private void Pattern_SelectionChanged(object sender, RoutedEventArgs e)
+		private void Pattern_TextChanged(object sender, TextChangedEventArgs e)
 		{
 			// Assumes DataContext is a RegexView; any other context throws on the cast. Pattern
-			// receives only the selected text, empty when nothing is selected.
+			// receives the whole text of the box.
 			var txtPattern = (TextBox) sender;
-			((RegexView) DataContext).Pattern = txtPattern.SelectedText;
+			((RegexView) DataContext).Pattern = txtPattern.Text;
 		}
 	}
 }
