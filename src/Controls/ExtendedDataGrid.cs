@@ -92,7 +92,7 @@ namespace RegexStudio.Controls
 
         protected virtual string GetTemplateName(string propertyName, Type propertyType, object propertyDescriptor)
         {
-            return TemplateNameGetter?.Invoke(propertyName, propertyType, propertyDescriptor) ?? "";
+            return TemplateNameGetter == null ? "" : TemplateNameGetter(propertyName, propertyType, propertyDescriptor);
         }
 
         protected virtual string GetHeaderText(string propertyName, Type propertyType, object propertyDescriptor)

@@ -41,20 +41,27 @@ namespace RegexStudio.Controls
             {
                 String[] files = e.Data.GetData(DataFormats.FileDrop) as String[];
                 string strText = "";
-                foreach (var file in files)
+                try
                 {
-                    // Encoding.Default is the system ANSI code page. A byte order mark in the file
-                    // overrides it.
-                    using (StreamReader sr = new StreamReader(file, Encoding.Default, true))
+                    foreach (var file in files)
                     {
-                        String line = sr.ReadToEnd();
-                        // Files are joined in drop order with no separator, and the result
-                        // replaces the whole text. A file that can't be read throws before Text
-                        // changes.
-                        strText = strText + line;
+                        // Encoding.Default is the system ANSI code page. A byte order mark in the file
+                        // overrides it.
+                        using (StreamReader sr = new StreamReader(file, Encoding.Default, true))
+                        {
+                            String line = sr.ReadToEnd();
+                            // Files are joined in drop order with no separator, and the result
+                            // replaces the whole text. A folder or a file that can't be read is
+                            // reported and leaves Text as it was.
+                            strText = strText + line;
+                        }
                     }
+                    this.Text = strText;
                 }
-                this.Text = strText;
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    MessageBox.Show(ex.Message);
+                }
                 e.Handled = true;
             }
             base.OnDrop(e);

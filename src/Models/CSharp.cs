@@ -100,9 +100,9 @@ Regex\s*
                 if ((options & RegexOptions.CultureInvariant) != 0)
                     ret += "RegexOptions.CultureInvariant | ";
 
-                // Removes the three characters of the trailing " | " left after the last flag
-                // name.
-                ret = ret.Substring(0, ret.Length - 3);
+                // Removes the trailing " | " left after the last flag name, or the ", " when none
+                // of the flags above is set.
+                ret = ret.TrimEnd(' ', '|', ',');
                 ret += ")";
             }
 
