@@ -243,8 +243,8 @@ namespace RegexStudio.Controls
                     var group = match.Groups[j];
                     // A group whose name is just its number is shown as "Group #1". A named group
                     // shows both, e.g. "Group #2(year)".
-                    var groupItem = group.Name == group.Number.ToString() ? $"Group #{group.Name}" : $"Group #{group.Number}({group.Name})";
-                    var grounNode = new CaptureTreeNode(group, groupItem)
+                    var groupTitle = group.Name == group.Number.ToString() ? $"Group #{group.Name}" : $"Group #{group.Number}({group.Name})";
+                    var groupNode = new CaptureTreeNode(group, groupTitle)
                     {
                         _children = new CaptureTreeNode[group.Captures.Length]
                     };
@@ -252,10 +252,10 @@ namespace RegexStudio.Controls
                     for (int k = 0; k < group.Captures.Length; k++)
                     {
                         var captureNode = new CaptureTreeNode(group.Captures[k], $"Capture #{k + 1}");
-                        grounNode._children[k] = captureNode;
+                        groupNode._children[k] = captureNode;
                     }
 
-                    matchNode._children[j] = grounNode;
+                    matchNode._children[j] = groupNode;
                 }
                 rootNodes[i] = matchNode;
             }

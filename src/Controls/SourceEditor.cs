@@ -49,11 +49,11 @@ namespace RegexStudio.Controls
                         // overrides it.
                         using (StreamReader sr = new StreamReader(file, Encoding.Default, true))
                         {
-                            String line = sr.ReadToEnd();
+                            String content = sr.ReadToEnd();
                             // Files are joined in drop order with no separator, and the result
                             // replaces the whole text. A folder or a file that can't be read is
                             // reported and leaves Text as it was.
-                            strText = strText + line;
+                            strText = strText + content;
                         }
                     }
                     this.Text = strText;
