@@ -97,8 +97,7 @@ namespace RegexStudio.Controls
 
         protected virtual string GetHeaderText(string propertyName, Type propertyType, object propertyDescriptor)
         {
-            string value = HeaderTextGetter?.Invoke(propertyName, propertyType, propertyDescriptor);
-            return value;
+            return HeaderTextGetter?.Invoke(propertyName, propertyType, propertyDescriptor);
         }
 
         private object GetCurrentValue()

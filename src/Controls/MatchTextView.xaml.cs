@@ -143,8 +143,6 @@ namespace RegexStudio.Controls
             if (map == null)
                 return;
 
-            var result = map.Result;
-
             // Only the caret position is used; the selection length is ignored.
             var item = map.Items.FirstOrDefault(x => x.Part.Contains(_textbox.CaretIndex));
             if (item != null)

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using RegexStudio.ViewModels;
-using Keyboard = System.Windows.Input.Keyboard;
 
 namespace RegexStudio.Controls
 {
